@@ -16,7 +16,7 @@ namespace IE4RC
         {
             string url = args[0];
             m_IpcChan = new IpcChannel();
-            ChannelServices.RegisterChannel(m_IpcChan, true);
+            ChannelServices.RegisterChannel(m_IpcChan, false);
             Process myOutlook = null;
             try {
                 // Indexing [0] throws when no OUTLOOK process exists; the catch turns that into

@@ -117,7 +117,7 @@ namespace RemoteCalendars.Tests
 
             Dialogs.WhenShown<HttpLogInForm>(form => form.Find<Button>("_cancelButton").PerformClick());
             controller.SubscribeFromIE(_server.Url + "privato.ics");
-            Assert.False(File.Exists(_folder + "RemoteCalendars.xml"));
+            Assert.Empty(Settings());
             Assert.Equal(0, Calendar.Items.Count);
 
             Dialogs.WhenShown<HttpLogInForm>(form =>

@@ -35,6 +35,7 @@ namespace RemoteCalendars.Core
 			else
 			{
 				_documento.AppendChild(_documento.CreateElement("calendari"));
+				Salva();
 			}
 		}
 

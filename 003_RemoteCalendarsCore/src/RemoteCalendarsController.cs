@@ -81,7 +81,7 @@ namespace RemoteCalendars.Core
 		/// </summary>
 		public void ReloadRemoteCalendar()
 		{
-			XmlNodeList calendari = _documento.DocumentElement.SelectNodes("calendario");
+			XmlNodeList calendari = Calendari;
 			if (calendari.Count == 0)
 			{
 				return;
@@ -118,7 +118,7 @@ namespace RemoteCalendars.Core
 		/// </summary>
 		public void ReloadAllRemoteCalendars()
 		{
-			XmlNodeList calendari = _documento.DocumentElement.SelectNodes("calendario");
+			XmlNodeList calendari = Calendari;
 			using (StatoRicaricamento stato = new StatoRicaricamento())
 			{
 				stato.MaximumProgressBar = calendari.Count;
@@ -150,7 +150,7 @@ namespace RemoteCalendars.Core
 		/// </summary>
 		public void DeleteRemoteCalendar()
 		{
-			XmlNodeList calendari = _documento.DocumentElement.SelectNodes("calendario");
+			XmlNodeList calendari = Calendari;
 			if (calendari.Count == 0)
 			{
 				return;
@@ -288,6 +288,14 @@ namespace RemoteCalendars.Core
 			calendar.Password = calendario.GetAttribute("password");
 			calendar.Folder = _nameSpace.GetFolderFromID(calendario.GetAttribute("entryId"), calendario.GetAttribute("storeId"));
 			return calendar;
+		}
+
+		/// <summary>
+		/// The calendario elements of the settings.
+		/// </summary>
+		private XmlNodeList Calendari
+		{
+			get { return _documento.DocumentElement.SelectNodes("calendario"); }
 		}
 
 		private void Salva()

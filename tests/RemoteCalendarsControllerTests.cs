@@ -172,6 +172,27 @@ namespace RemoteCalendars.Tests
         }
 
         [Fact]
+        public void ReloadRemoteCalendar_TakesTheDefaultFolderForACalendarWhoseFolderIsGone()
+        {
+            MAPIFolder lavoro = Calendar.Folders.Add("Lavoro");
+            _server.Files["/b.ics"] = Event("Bi", "20301210T090000");
+            String calendario = "<calendario nome='{0}' url='" + _server.Url + "{0}' ultimoAggiornamento='2020-01-01T00:00:00' noReminders='false' noTasks='false'"
+                + " markPrivate='false' entryId='{1}' storeId='" + lavoro.StoreID + "' isGoogleCalendar='false' usesCredentials='false'/>";
+            File.WriteAllText(_folder + "RemoteCalendars.xml", "<calendari>" + String.Format(calendario, "a.ics", lavoro.EntryID)
+                + String.Format(calendario, "b.ics", "gone") + "</calendari>");
+
+            Dialogs.WhenShown<ReloadRemoteCalendars>(form =>
+            {
+                form.Find<ComboBox>("_nameComboBox").SelectedIndex = 1;
+                form.Find<Button>("_okButton").PerformClick();
+            });
+            new RemoteCalendarsController(_application, _folder).ReloadRemoteCalendar();
+
+            Assert.Equal(new[] { "Bi" }, Subjects(Calendar));
+            Assert.Equal(Calendar.EntryID, Settings()[1].GetAttribute("entryId"));
+        }
+
+        [Fact]
         public void ReloadAllRemoteCalendars_StampsEachCalendarAndLogsOneThatFails()
         {
             _server.Files["/uno.ics"] = Event("Uno", "20301210T090000");

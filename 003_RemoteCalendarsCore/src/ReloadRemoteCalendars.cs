@@ -281,14 +281,15 @@ namespace RemoteCalendars.Core
 				calendarioSelezionato.SetAttribute("categories", " ");
 			}
 			// A missing or invalid flag makes XmlConvert.ToBoolean throw. The handler then writes
-			// "false" back into the element, so the settings gain the attribute. The checkbox
-			// keeps its previous state in that case.
+			// "false" back into the element, so the settings gain the attribute, and clears the
+			// checkbox to match.
 			try
 			{
 				_noRemindersCheckBox.Checked = XmlConvert.ToBoolean(calendarioSelezionato.GetAttribute("noReminders"));
 			}
 			catch
 			{
+				_noRemindersCheckBox.Checked = false;
 				calendarioSelezionato.SetAttribute("noReminders", XmlConvert.ToString(false));
 			}
 			try
@@ -297,6 +298,7 @@ namespace RemoteCalendars.Core
 			}
 			catch
 			{
+				_noTasksCheckBox.Checked = false;
 				calendarioSelezionato.SetAttribute("noTasks", XmlConvert.ToString(false));
 			}
 			try
@@ -305,22 +307,29 @@ namespace RemoteCalendars.Core
 			}
 			catch
 			{
+				_markAsPrivateCheckBox.Checked = false;
 				calendarioSelezionato.SetAttribute("markPrivate", XmlConvert.ToString(false));
 			}
 			// The stored entry and store IDs are matched against the folder list to preselect the
-			// target folder. If no folder matches, the combo selection is left as it was.
+			// target folder. If no folder matches, the fallback below takes the default folder.
 			try
 			{
 				_entryId = calendarioSelezionato.GetAttribute("entryId");
 				_storeId = calendarioSelezionato.GetAttribute("storeId");
+				bool found = false;
 				for(int i = 0; i < _folders.Count; i++)
 				{
 					MAPIFolder folder = (MAPIFolder)_folders[i];
 					if(folder.EntryID == _entryId && folder.StoreID == _storeId)
 					{
 						_calendarComboBox.SelectedIndex = i;
+						found = true;
 						break;
 					}
+				}
+				if(!found)
+				{
+					throw new ArgumentException("No folder matches the stored entry and store IDs.");
 				}
 			}
 			catch

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 namespace RemoteCalendars.Tests
 {
     /// <summary>
-    /// Serves the texts of Files on 127.0.0.1; with Password set, it asks for Basic credentials
+    /// Serves the texts of Files, by path and query, on 127.0.0.1; with Password set, it asks for Basic credentials
     /// user:Password first. A path it does not hold answers 404.
     /// </summary>
     class Server : IDisposable
@@ -45,7 +45,7 @@ namespace RemoteCalendars.Tests
                     context.Response.StatusCode = 401;
                     context.Response.AddHeader("WWW-Authenticate", "Basic realm=\"calendars\"");
                 }
-                else if (Files.TryGetValue(context.Request.Url.AbsolutePath, out text))
+                else if (Files.TryGetValue(context.Request.Url.PathAndQuery, out text))
                 {
                     byte[] body = Encoding.UTF8.GetBytes(text);
                     context.Response.OutputStream.Write(body, 0, body.Length);

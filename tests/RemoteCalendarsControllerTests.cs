@@ -242,12 +242,17 @@ namespace RemoteCalendars.Tests
             MAPIFolder google = Calendar.Folders.Add("Google");
             String zone = TimeZoneInfo.Local.Id == "Asia/Tokyo" ? "Europe/Rome" : "Asia/Tokyo";
             _server.Password = "gsecret";
-            _server.Files["/calendar/feeds/user/private/full"] =
-                "<feed xmlns='http://www.w3.org/2005/Atom' xmlns:gd='http://schemas.google.com/g/2005' xmlns:gCal='http://schemas.google.com/gCal/2005'>"
-                + "<gCal:timezone value='" + zone + "'/>"
-                + "<entry><title>Cena</title><link rel='self' href='" + _server.Url + "e/1'/><category term='Casa'/>"
+            String feed = "<feed xmlns='http://www.w3.org/2005/Atom' xmlns:gd='http://schemas.google.com/g/2005' xmlns:gCal='http://schemas.google.com/gCal/2005'>"
+                + "<gCal:timezone value='" + zone + "'/>";
+            String cenaEntry = "<entry><title>Cena</title><link rel='self' href='" + _server.Url + "e/1'/><category term='Casa'/>"
                 + "<gd:when startTime='2030-12-10T20:00:00.000+09:00' endTime='2030-12-10T22:30:00.000+09:00'/>"
-                + "<gd:where valueString='Ristorante'/></entry>"
+                + "<gd:where valueString='Ristorante'/></entry>";
+            String corso = "<entry><title>Corso</title><link rel='self' href='" + _server.Url + "e/3'/>";
+            // Asked for single events, the feed gives each occurrence of Corso, on two pages.
+            _server.Files["/calendar/feeds/user/private/full"] = feed + cenaEntry + corso + "<gd:recurrence>DTSTART:20301202T100000\nRRULE:FREQ=WEEKLY;COUNT=2</gd:recurrence></entry></feed>";
+            _server.Files["/calendar/feeds/user/private/full?singleevents=true"] = feed + "<link rel='next' href='" + _server.Url
+                + "calendar/feeds/user/private/full?singleevents=true&amp;start-index=3'/>" + cenaEntry + corso + "<gd:when startTime='2030-12-02T10:00:00'/></entry></feed>";
+            _server.Files["/calendar/feeds/user/private/full?singleevents=true&start-index=3"] = feed + corso + "<gd:when startTime='2030-12-09T10:00:00'/></entry>"
                 + "<entry><title>Ferie</title><link rel='self' href='" + _server.Url + "e/2'/><gd:when startTime='2030-08-01' endTime='2030-08-03'/></entry></feed>";
             String url = _server.Url + "calendar/ical/user/private-abc123/basic.ics";
             File.WriteAllText(_folder + "RemoteCalendars.xml", "<calendari><calendario nome='G' url='" + url
@@ -266,9 +271,9 @@ namespace RemoteCalendars.Tests
             Assert.Equal("Ristorante", cena.Location);
             Assert.Equal("Casa,Google", cena.Categories);
             Assert.Equal(url, cena.UserProperties["RemoteCalendarUrl"].Value.ToString());
-            Assert.Equal("Ferie", events[1].Subject);
-            Assert.True(events[1].AllDayEvent);
-            Assert.Null(events[1].Location);
+            Assert.Equal(new[] { "Cena", "Corso", "Corso", "Ferie" }, events.Select(e => e.Subject));
+            Assert.True(events[3].AllDayEvent);
+            Assert.Null(events[3].Location);
         }
     
         [Fact]

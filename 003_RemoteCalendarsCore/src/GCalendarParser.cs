@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 
 using Google.GData.Calendar;
+using Google.GData.Client;
 using Google.GData.Extensions;
 using Microsoft.Office.Interop.Outlook;
 using TZ4Net;
@@ -34,10 +35,20 @@ namespace RemoteCalendars.Core
             // because the count would be negative.
             linkRis = linkRis.Remove(linkRis.IndexOf("-"), linkRis.LastIndexOf("/")-linkRis.IndexOf("-"));
             _eventQuery.Uri = new Uri(linkRis); 
+            // A recurring event comes as its single occurrences, each with its own times.
+            _eventQuery.SingleEvents = true;
 
             EventFeed feed = _service.Query(_eventQuery);
             Google.GData.Calendar.TimeZone googleCalendarTimeZone = feed.TimeZone;
-            foreach (var gevent in feed.Entries)
+            // The feed comes in pages, each linking to the next one; the entries of every page are read.
+            List<AtomEntry> entries = new List<AtomEntry>(feed.Entries);
+            while (feed.NextChunk != null)
+            {
+                _eventQuery.Uri = new Uri(feed.NextChunk);
+                feed = _service.Query(_eventQuery);
+                entries.AddRange(feed.Entries);
+            }
+            foreach (var gevent in entries)
             {
                 EventEntry myEvent = (EventEntry)gevent;
                 // The item is created in the default calendar and moved only after saving, since
@@ -107,9 +118,8 @@ namespace RemoteCalendars.Core
 
                 NameSpace nameSpace = (NameSpace)eventOutlook.Application.GetNamespace("MAPI");
 
-                // Folders are compared by name only, so any folder named like the default calendar
-                // is treated as the default and the item is not moved.
-                if (nameSpace.GetDefaultFolder(OlDefaultFolders.olFolderCalendar).Name != calendar.Folder.Name)
+                // The item stays only when the chosen folder is the default calendar itself.
+                if (nameSpace.GetDefaultFolder(OlDefaultFolders.olFolderCalendar).EntryID != calendar.Folder.EntryID)
                 {
                     eventOutlook.Move(calendar.Folder);
                 }

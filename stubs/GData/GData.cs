@@ -1,6 +1,6 @@
 // Stand-in for Google's GData client (Google.GData.*), which no package registry serves here: only the
 // members that the project calls. CalendarService.Query does a real HTTP GET of the query's address,
-// sending the credentials, and reads the GData Atom event feed that comes back.
+// sending the credentials, and reads the GData Atom event feed that comes back, one page at a time.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -24,6 +24,10 @@ namespace Google.GData.Client
         {
             get { return _credential; }
         }
+    }
+
+    public class AtomEntry
+    {
     }
 
     public class AtomTextConstruct
@@ -73,9 +77,14 @@ namespace Google.GData.Calendar
     public class EventQuery
     {
         public Uri Uri { get; set; }
+
+        /// <summary>
+        /// Asks for each occurrence of a recurring event as an entry of its own.
+        /// </summary>
+        public bool SingleEvents { get; set; }
     }
 
-    public class EventEntry
+    public class EventEntry : AtomEntry
     {
         public AtomTextConstruct Title { get; } = new AtomTextConstruct();
 
@@ -97,7 +106,12 @@ namespace Google.GData.Calendar
     {
         public TimeZone TimeZone { get; } = new TimeZone();
 
-        public List<EventEntry> Entries { get; } = new List<EventEntry>();
+        public List<AtomEntry> Entries { get; } = new List<AtomEntry>();
+
+        /// <summary>
+        /// The address of the feed's next page, or null on the last one.
+        /// </summary>
+        public String NextChunk { get; set; }
     }
 
     public class CalendarService
@@ -119,7 +133,10 @@ namespace Google.GData.Calendar
         /// </summary>
         public EventFeed Query(EventQuery feedQuery)
         {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(feedQuery.Uri);
+            String address = feedQuery.Uri.AbsoluteUri;
+            if (feedQuery.SingleEvents && !feedQuery.Uri.Query.Contains("singleevents="))
+                address += (feedQuery.Uri.Query.Length == 0 ? "?" : "&") + "singleevents=true";
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(address);
             request.UserAgent = _applicationName;
             if (Credentials != null)
                 request.Credentials = Credentials.NetworkCredential;
@@ -131,6 +148,11 @@ namespace Google.GData.Calendar
             XElement zone = document.Root.Element(GCal + "timezone");
             if (zone != null)
                 feed.TimeZone.Value = (String)zone.Attribute("value");
+            foreach (XElement link in document.Root.Elements(Atom + "link"))
+            {
+                if ((String)link.Attribute("rel") == "next")
+                    feed.NextChunk = (String)link.Attribute("href");
+            }
             foreach (XElement element in document.Root.Elements(Atom + "entry"))
             {
                 EventEntry entry = new EventEntry();

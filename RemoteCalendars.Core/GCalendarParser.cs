@@ -48,9 +48,8 @@ namespace RemoteCalendars.Core
                 feed = _service.Query(_eventQuery);
                 entries.AddRange(feed.Entries);
             }
-            foreach (var gevent in entries)
+            foreach (EventEntry myEvent in entries)
             {
-                EventEntry myEvent = (EventEntry)gevent;
                 // The item is created in the default calendar and moved only after saving, since
                 // Move needs a saved item.
                 AppointmentItem eventOutlook = (AppointmentItem)_application.CreateItem(OlItemType.olAppointmentItem);
@@ -116,7 +115,7 @@ namespace RemoteCalendars.Core
 
                 eventOutlook.Save();
 
-                NameSpace nameSpace = (NameSpace)eventOutlook.Application.GetNamespace("MAPI");
+                NameSpace nameSpace = eventOutlook.Application.GetNamespace("MAPI");
 
                 // The item stays only when the chosen folder is the default calendar itself.
                 if (nameSpace.GetDefaultFolder(OlDefaultFolders.olFolderCalendar).EntryID != calendar.Folder.EntryID)

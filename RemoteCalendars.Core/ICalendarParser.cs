@@ -131,7 +131,7 @@ namespace RemoteCalendars.Core
 
             eventOutlook.Save();
 
-            NameSpace nameSpace = (NameSpace)eventOutlook.Application.GetNamespace("MAPI");
+            NameSpace nameSpace = eventOutlook.Application.GetNamespace("MAPI");
             if (nameSpace.GetDefaultFolder(OlDefaultFolders.olFolderCalendar).EntryID != _calendar.Folder.EntryID)
             {
                 eventOutlook.Move(_calendar.Folder);

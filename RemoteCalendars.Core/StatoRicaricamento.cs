@@ -7,12 +7,12 @@ using System.Globalization;
 namespace RemoteCalendars.Core
 {
     /// <summary>
-    /// Summary description for Stato_di_ricaricamento.
+    /// Summary description for StatoRicaricamento.
     /// </summary>
     public class StatoRicaricamento : System.Windows.Forms.Form
     {
-		private System.Windows.Forms.Label _calendarNameTextBox;
-		private System.Windows.Forms.Label _explainTextBox;
+		private System.Windows.Forms.Label _calendarNameLabel;
+		private System.Windows.Forms.Label _explainLabel;
 		private System.Windows.Forms.ProgressBar _progressBar;
 		/// <summary>
 		/// Required designer variable.
@@ -45,8 +45,8 @@ namespace RemoteCalendars.Core
 	
 		public string CalendarName
 		{
-			get { return _calendarNameTextBox.Text; }
-			set { _calendarNameTextBox.Text=value; }
+			get { return _calendarNameLabel.Text; }
+			set { _calendarNameLabel.Text=value; }
 		}
 
 		/// <summary>
@@ -70,27 +70,27 @@ namespace RemoteCalendars.Core
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this._calendarNameTextBox = new System.Windows.Forms.Label();
-			this._explainTextBox = new System.Windows.Forms.Label();
+			this._calendarNameLabel = new System.Windows.Forms.Label();
+			this._explainLabel = new System.Windows.Forms.Label();
 			this._progressBar = new System.Windows.Forms.ProgressBar();
 			this.SuspendLayout();
 
 			// 
-			// calendarNameTextBox
+			// _calendarNameLabel
 			// 
-			this._calendarNameTextBox.ForeColor = System.Drawing.SystemColors.ActiveCaption;
-			this._calendarNameTextBox.Location = new System.Drawing.Point(116, 105);
-			this._calendarNameTextBox.Name = "_calendarNameTextBox";
-			this._calendarNameTextBox.Size = new System.Drawing.Size(200, 24);
-			this._calendarNameTextBox.TabIndex = 5;
+			this._calendarNameLabel.ForeColor = System.Drawing.SystemColors.ActiveCaption;
+			this._calendarNameLabel.Location = new System.Drawing.Point(116, 105);
+			this._calendarNameLabel.Name = "_calendarNameLabel";
+			this._calendarNameLabel.Size = new System.Drawing.Size(200, 24);
+			this._calendarNameLabel.TabIndex = 5;
 
 			// 
-			// explainTextBox
+			// _explainLabel
 			// 
-			this._explainTextBox.Location = new System.Drawing.Point(116, 33);
-			this._explainTextBox.Name = "_explainTextBox";
-			this._explainTextBox.Size = new System.Drawing.Size(200, 32);
-			this._explainTextBox.TabIndex = 4;
+			this._explainLabel.Location = new System.Drawing.Point(116, 33);
+			this._explainLabel.Name = "_explainLabel";
+			this._explainLabel.Size = new System.Drawing.Size(200, 32);
+			this._explainLabel.TabIndex = 4;
 			// 
 			// progressBar
 			// 
@@ -99,12 +99,12 @@ namespace RemoteCalendars.Core
 			this._progressBar.Size = new System.Drawing.Size(392, 24);
 			this._progressBar.TabIndex = 3;
 			// 
-			// Stato_di_ricaricamento
+			// StatoRicaricamento
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(432, 266);
-			this.Controls.Add(this._calendarNameTextBox);
-			this.Controls.Add(this._explainTextBox);
+			this.Controls.Add(this._calendarNameLabel);
+			this.Controls.Add(this._explainLabel);
 			this.Controls.Add(this._progressBar);
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
@@ -134,57 +134,57 @@ namespace RemoteCalendars.Core
 
         private void SetNames()
         {
-            CultureInfo IT = CultureInfo.CurrentCulture;
+            CultureInfo culture = CultureInfo.CurrentCulture;
             // Only the two-letter language is matched, so regional variants share one text; any
             // language not listed gets English.
-            switch (IT.TwoLetterISOLanguageName)
+            switch (culture.TwoLetterISOLanguageName)
             {
                 case "it":
-                    _explainTextBox.Text = "Sto ricaricando il calendario: ";
+                    _explainLabel.Text = "Sto ricaricando il calendario: ";
                     this.Text = "Stato ricarimento degli iCalendar remoti";
                     break;
                 case "sv":
-                    _explainTextBox.Text = "Jag laddar om kalendern: ";
+                    _explainLabel.Text = "Jag laddar om kalendern: ";
                     this.Text = "Remote iCalendar omladdnings-status";
                     break;
                 case "no":
-                    _explainTextBox.Text = "Jeg laster kalenderen: ";
+                    _explainLabel.Text = "Jeg laster kalenderen: ";
                     this.Text = "Remote iCalendar lastnings-status";
                     break;
                 case "tr":
-                    _explainTextBox.Text = "Takvimi yeniden yukluyorum: ";
+                    _explainLabel.Text = "Takvimi yeniden yukluyorum: ";
                     this.Text = "Remote iCalendar yeniden yukleme durumu";
                     break;
                 case "pt":
-                    _explainTextBox.Text = "Estou a actualizar o calendário: ";
+                    _explainLabel.Text = "Estou a actualizar o calendário: ";
                     this.Text = "Estado de actualização do Remote iCalendar";
                     break;
                 case "da":
-                    _explainTextBox.Text = "Henter kalenderen: ";
+                    _explainLabel.Text = "Henter kalenderen: ";
                     this.Text = "Remote iCalendar opdaterings-status";
                     break;
                 case "de":
-                    _explainTextBox.Text = "Ich aktualisiere den Kalender: ";
+                    _explainLabel.Text = "Ich aktualisiere den Kalender: ";
                     this.Text = "Remote iCalendar Aktualisierungsstatus";
                     break;
                 case "fr":
-                    _explainTextBox.Text = "Rechargement du calendrier: ";
+                    _explainLabel.Text = "Rechargement du calendrier: ";
                     this.Text = "Statut dur rechargement du calendrier à distance";
                     break;
                 case "es":
-                    _explainTextBox.Text = "Recargando calendario remoto: ";
+                    _explainLabel.Text = "Recargando calendario remoto: ";
                     this.Text = "Estado de la recarga del calendario remoto";
                     break;
                 case "nl":
-                    _explainTextBox.Text = "Ik lees de kalender opnieuw in: ";
+                    _explainLabel.Text = "Ik lees de kalender opnieuw in: ";
                     this.Text = "Inleesstatus van de iCalendar op afstand";
                     break;
                 case "cs":
-                    _explainTextBox.Text = "Obnovuji kalenář: ";
+                    _explainLabel.Text = "Obnovuji kalenář: ";
                     this.Text = "Stav obnovení kalendáře";
                     break;
                 default:
-                    _explainTextBox.Text = "I'm reloading the calendar: ";
+                    _explainLabel.Text = "I'm reloading the calendar: ";
                     this.Text = "Remote iCalendar reloading state";
                     break;
             }

@@ -27,11 +27,11 @@ namespace RC4IE
         /// Uses the static controller; if the setter was never called, _controller is null and the
         /// resulting exception is caught and shown.
         /// </summary>
-        public void SubscribeFromIE(string s)
+        public void SubscribeFromIE(string url)
         {
             try
             {
-                _controller.SubscribeFromIE(s);
+                _controller.SubscribeFromIE(url);
             }
             catch (Exception e)
             {
